@@ -75,6 +75,7 @@ public class MainMenu : MonoBehaviour
         // off.
         Handle.interactable = PlayerPrefs.GetString("control") == "true" ? true : false;
         Gravity.interactable = PlayerPrefs.GetString("control") == "true" ? false : true;
+        isControl = Handle.interactable;
         if (!Handle.interactable)
         {
             ControlImage[0].SetActive(true);

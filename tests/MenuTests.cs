@@ -21,4 +21,16 @@ public class MenuTests : GameTest
         for (int level = 0; level < 10; level++)
             Assert.Equal(level <= 7, Open(host, level));
     }
+
+    [Fact]
+    public void OneControlPressAfterAStartLeavesSavedTiltSteering()
+    {
+        PlayerPrefs.SetString("control", "true");
+        Host host = new Host();
+        host.Run("MainMenuButtons control");
+        Assert.False(host.Menu.Handle.interactable);
+        Assert.True(host.Menu.Gravity.interactable);
+        Assert.False(MainMenu.isAcceleormeter);
+        Assert.Equal("false", PlayerPrefs.GetString("control"));
+    }
 }
