@@ -1,5 +1,7 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,6 +19,8 @@ public abstract class GameTest
         GamePlayDesign.isLevelComplete = false;
         Advertisement.ready = true;
         Advertisement.result = ShowResult.Finished;
+        AdsManager.Instance.asked.Clear();
+        RenderSettings.skybox = null;
         Time.timeScale = 1;
         AudioListener.volume = 1;
         Application.hasQuit = false;
@@ -32,4 +36,18 @@ public abstract class GameTest
         host.Run("MainMenuButtons select");
         return host;
     }
+
+    protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
+
+    protected static int[] Active(GameObject[] all) { return Enumerable.Range(0, all.Length).Where(i => all[i].activeSelf).ToArray(); }
+
+    protected static GameObject Bike() { return GameObject.FindGameObjectWithTag("OurPlayer"); }
+
+    protected static bool Open(Host host, int level)
+    {
+        return host.Menu.LevelChildSelctionPanel[level / 5].transform.GetChild(level % 5).GetComponent<Button>().interactable;
+    }
+
+    /// <summary>The line of the host's output that starts so, or null.</summary>
+    protected static string Line(string output, string start) { return output.Split('\n').FirstOrDefault(l => l.StartsWith(start)); }
 }
