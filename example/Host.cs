@@ -25,7 +25,7 @@ public class Host
 
     MonoBehaviour Script { get { return Menu != null ? Menu : Game; } }
 
-    /// <summary>Runs one frame, then carries out a scene load that was asked for.</summary>
+    /// <summary>Runs one frame, or carries out a scene load already asked for, then any load asked for in it.</summary>
     public void Frame()
     {
         if (Application.levelToLoad == null) PlayerLoop.Frame();
