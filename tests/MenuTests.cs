@@ -106,36 +106,25 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void TheGarageShowsTheBikesInTurn()
+    public void TheGarageShowsTheBikesInTurnAndWrapsBothWays()
     {
         Host host = new Host();
         MainMenu m = host.Menu;
         host.Run("MainMenuButtons garage");
-        host.Run("MainMenuButtons nextB");
-        Assert.Equal(new[] { 1 }, Active(m.Bikes));
-        Assert.True(m.prices[0].activeSelf);
-        Assert.Equal("5000", BuyPrice(host));
-        host.Run("previous");
-        Assert.Equal(new[] { 0 }, Active(m.Bikes));
-        Goes(host, "backFromStore", m.garagePanel, m.LevelSelctionPanel);
-    }
-
-    [Fact]
-    public void TheGarageWrapsBothWaysAndPricesByIndex()
-    {
-        Host host = new Host();
-        MainMenu m = host.Menu;
-        host.Run("MainMenuButtons garage");
-        host.Run("MainMenuButtons nextB");
-        host.Run("MainMenuButtons nextB");
-        Assert.Equal("10000", BuyPrice(host));
-        host.Run("MainMenuButtons nextB");
-        Assert.Equal("15000", BuyPrice(host));
+        foreach (string price in new[] { "5000", "10000", "15000" })
+        {
+            host.Run("MainMenuButtons nextB");
+            Assert.Equal(price, BuyPrice(host));
+        }
+        Assert.Equal(new[] { 3 }, Active(m.Bikes));
+        Assert.True(m.prices[2].activeSelf);
         host.Run("MainMenuButtons nextB");
         Assert.Equal(new[] { 0 }, Active(m.Bikes));
         host.Run("previous");
         Assert.Equal(new[] { 3 }, Active(m.Bikes));
-        Assert.True(m.prices[2].activeSelf);
+        host.Run("previous");
+        Assert.Equal(new[] { 2 }, Active(m.Bikes));
+        Goes(host, "backFromStore", m.garagePanel, m.LevelSelctionPanel);
     }
 
     [Fact]
