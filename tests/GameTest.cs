@@ -20,7 +20,6 @@ public abstract class GameTest
         Advertisement.ready = true;
         Advertisement.result = ShowResult.Finished;
         AdsManager.Instance.asked.Clear();
-        RenderSettings.skybox = null;
         Time.timeScale = 1;
         AudioListener.volume = 1;
         Application.hasQuit = false;
