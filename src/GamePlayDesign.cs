@@ -236,6 +236,9 @@ public class GamePlayDesign : MonoBehaviour {
 			}
 			else if(LevelFailPanel.activeSelf)
 			{
+				// The fail screen stopped time and sound; the menu gets both back, as with "home".
+				Time.timeScale = 1 ;
+				AudioListener.volume =1;
 				lvlFailBack = true ;
 				Application.LoadLevel("MainMenu");
 			}
@@ -330,8 +333,10 @@ public class GamePlayDesign : MonoBehaviour {
 		}else if(BtnNme == "restart"){
 			MainMenu.isLifeUsed = false;
 			Time.timeScale = 1 ;
-			// Bikes 0 and 1 get 2 and 4 lives; every other bike, including bike 2, gets 8 here.
+			// Bikes 0 and 1 get 2 and 4 lives; every other bike, including bike 2, gets 8 here, plus
+			// the saved lives, as in the menu, so that Start does not lower them.
 			MainMenu.Currentlives = (MainMenu.CurrentBike == 0) ? 2 : (MainMenu.CurrentBike == 1) ? 4 : 8 ;
+			MainMenu.Currentlives += PlayerPrefs.GetInt ("lives");
 			BodyTrigger.Star = 0;
 			isStar[0] = false;
 			isStar[1] = false;
@@ -698,7 +703,7 @@ public class GamePlayDesign : MonoBehaviour {
 	public void onWatchVideo()
 	{
 		
-		if (Advertisement.IsReady ()) {
+		if (Advertisement.IsReady ("rewardedVideo")) {
 			
 			UnityEngine.Advertisements.ShowOptions options = new UnityEngine.Advertisements.ShowOptions ();
 

@@ -585,6 +585,9 @@ public class MainMenu : MonoBehaviour
                 go.SetActive(false);
             foreach (Transform trans in StoreUpgradePanel.transform.GetChild(0))
                 trans.gameObject.SetActive(false);
+            foreach (GameObject go in prices)
+                go.SetActive(false);
+            selectBike.SetActive(false);
             isGarage = true;
             bikeIndex++;
             if (bikeIndex == 4)
@@ -619,12 +622,12 @@ public class MainMenu : MonoBehaviour
             }
             Bikes[bikeIndex].SetActive(true);
             StoreUpgradePanel.transform.GetChild(0).GetChild(bikeIndex).gameObject.SetActive(true);
-            // Bikes the player does not own show the buy button. The label is the index times
-            // 5000, so bike 2 shows 10000.
+            // Bikes the player does not own show the buy button. The label is the price that
+            // purchase takes: the index times 5000, and 20000 for bike 3.
             if (PlayerPrefs.GetInt("bike" + bikeIndex) != 1)
             {
                 StoreUpgradePanel.transform.GetChild(4).GetComponent<Button>().gameObject.SetActive(true);
-                StoreUpgradePanel.transform.GetChild(4).GetChild(0).GetComponent<Text>().text = (bikeIndex * 5000) + "";
+                StoreUpgradePanel.transform.GetChild(4).GetChild(0).GetComponent<Text>().text = (bikeIndex == 3 ? 20000 : bikeIndex * 5000) + "";
             }
             else
             {
@@ -662,7 +665,7 @@ public class MainMenu : MonoBehaviour
 
         else if (ButtonName == "quit")
         {
-            NewGamePanel.SetActive(false);
+            NewGamePanel.SetActive(true);
             QuitPanel.SetActive(false);
             if (PlayerPrefs.GetInt("music") == 0)
             {
@@ -742,6 +745,9 @@ public class MainMenu : MonoBehaviour
             go.SetActive(false);
         foreach (Transform trans in StoreUpgradePanel.transform.GetChild(0))
             trans.gameObject.SetActive(false);
+        foreach (GameObject go in prices)
+            go.SetActive(false);
+        selectBike.SetActive(false);
         isGarage = true;
         bikeIndex--;
         print("............." + bikeIndex);
@@ -780,6 +786,7 @@ public class MainMenu : MonoBehaviour
         if (PlayerPrefs.GetInt("bike" + bikeIndex) != 1)
         {
             StoreUpgradePanel.transform.GetChild(4).GetComponent<Button>().gameObject.SetActive(true);
+            StoreUpgradePanel.transform.GetChild(4).GetChild(0).GetComponent<Text>().text = (bikeIndex == 3 ? 20000 : bikeIndex * 5000) + "";
         }
         else
         {
@@ -1001,11 +1008,12 @@ public class MainMenu : MonoBehaviour
     {
         while (true)
         {
-            int i = UnityEngine.Random.Range(0, temp.Length - 1);
+            int i = UnityEngine.Random.Range(0, temp.Length);
             hintsText.text = temp[i];
             yield return new WaitForSeconds(3f);
             i = UnityEngine.Random.Range(0, temp.Length);
             hintsText.text = temp[i];
+            yield return new WaitForSeconds(3f);
 
         }
 
@@ -1034,7 +1042,6 @@ public class MainMenu : MonoBehaviour
                     // path in levelsUnlock.
                     isFromVideo = true;
                     levelsUnlock();
-                    PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 1000);
                 }
                 break;
             case ShowResult.Skipped:
@@ -1051,7 +1058,7 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void onWatchVideo()
     {
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show("rewardedVideo", options);

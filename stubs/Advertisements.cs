@@ -15,7 +15,7 @@ namespace UnityEngine.Advertisements
         /// <summary>The placement last shown, for the host to print.</summary>
         public static string shown;
 
-        public static bool IsReady() { return ready; }
+        public static bool IsReady(string placementId) { return ready; }
         public static void Show(string placementId, ShowOptions options)
         {
             shown = placementId + " " + result;

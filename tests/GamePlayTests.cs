@@ -152,6 +152,8 @@ public class GamePlayTests : GameTest
         Assert.False(g.LevelPausePanel.activeSelf);
         host.Run("key Escape");
         Assert.Equal(1, Application.loadedLevel);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(1, AudioListener.volume);
         Assert.True(host.Menu.LevelSelctionPanel.activeSelf);
         Assert.Equal(new[] { 1 }, Active(host.Menu.LevelChildSelctionPanel));
     }
@@ -265,8 +267,9 @@ public class GamePlayTests : GameTest
         Host host = Ride(1);
         Assert.Equal(3, Pref("lives"));
         host.Run("GameButtonDesign restart");
-        Assert.Equal(2, Pref("lives"));
-        foreach (int button in new[] { 0, 1, 2 })
+        Assert.Equal(3, Pref("lives"));
+        Assert.Equal(5, MainMenu.Currentlives);
+        foreach (int button in new[] { 0, 0, 0, 0, 1, 2 })
         {
             host.Run("GameButtonDesign continue");
             Assert.Equal(new[] { button }, Active(host.Game.ContAndrewardVideoButton));

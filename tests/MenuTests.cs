@@ -111,19 +111,26 @@ public class MenuTests : GameTest
         Host host = new Host();
         MainMenu m = host.Menu;
         host.Run("MainMenuButtons garage");
-        foreach (string price in new[] { "5000", "10000", "15000" })
+        foreach (string price in new[] { "5000", "10000", "20000" })
         {
             host.Run("MainMenuButtons nextB");
             Assert.Equal(price, BuyPrice(host));
+            Assert.False(m.selectBike.activeSelf);
         }
         Assert.Equal(new[] { 3 }, Active(m.Bikes));
-        Assert.True(m.prices[2].activeSelf);
+        Assert.Equal(new[] { 2 }, Active(m.prices));
         host.Run("MainMenuButtons nextB");
         Assert.Equal(new[] { 0 }, Active(m.Bikes));
+        Assert.Empty(Active(m.prices));
+        Assert.True(m.selectBike.activeSelf);
         host.Run("previous");
         Assert.Equal(new[] { 3 }, Active(m.Bikes));
+        Assert.False(m.selectBike.activeSelf);
         host.Run("previous");
         Assert.Equal(new[] { 2 }, Active(m.Bikes));
+        Assert.Equal(new[] { 1 }, Active(m.prices));
+        host.Run("previous");
+        Assert.Equal("5000", BuyPrice(host));
         Goes(host, "backFromStore", m.garagePanel, m.LevelSelctionPanel);
     }
 
@@ -250,6 +257,7 @@ public class MenuTests : GameTest
         Assert.NotNull(Line(shown, "ads showHeyzapUnityApplovin"));
         host.Run("MainMenuButtons quit");
         Assert.False(host.Menu.QuitPanel.activeSelf);
+        Assert.True(host.Menu.NewGamePanel.activeSelf);
         Assert.Equal(1, AudioListener.volume);
         Assert.NotNull(Line(host.Run("MainMenuButtons quitYes"), "quit"));
     }
@@ -266,7 +274,7 @@ public class MenuTests : GameTest
         host.Run("openLevel");
         Assert.Equal(1, Pref("levels"));
         Assert.True(Open(host, 1));
-        Assert.Equal(0, Pref("coins"));
+        Assert.Equal(1000, Pref("coins"));
 
         Advertisement.ready = false;
         Goes(host, "onWatchVideo", m.unlockLevelPanel, m.videoErrorPanel);
