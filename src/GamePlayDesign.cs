@@ -105,7 +105,7 @@ public class GamePlayDesign : MonoBehaviour {
 	}
 
 
-	void on_Start () {
+	void SeedPlayerLives () {
 		cameraNum = 0;
 		
 		if(MainMenu.CurrentBike == 0)
@@ -137,7 +137,7 @@ public class GamePlayDesign : MonoBehaviour {
 		// continue; only the first load after a restart seeds it.
 		if(!MainMenu.isLifeUsed)
 		{
-			on_Start();
+			SeedPlayerLives();
 			MainMenu.isLifeUsed = true;
 		}
 		else
@@ -312,8 +312,8 @@ public class GamePlayDesign : MonoBehaviour {
 	
 	// Button Clicks
 	
-	public void GameButtonDesign(string BtnNme){
-		if(BtnNme == "home"){
+	public void GameButtonDesign(string ButtonName){
+		if(ButtonName == "home"){
 			// Time scale is restored before leaving because pause and result screens set it to 0,
 			// and it would otherwise persist into the next scene.
 			Time.timeScale = 1 ;
@@ -330,7 +330,7 @@ public class GamePlayDesign : MonoBehaviour {
 			{
 				AdsManager.Instance.ShowInterstitail();
 			}
-		}else if(BtnNme == "restart"){
+		}else if(ButtonName == "restart"){
 			MainMenu.isLifeUsed = false;
 			Time.timeScale = 1 ;
 			// Bikes 0 and 1 get 2 and 4 lives; every other bike, including bike 2, gets 8 here, plus
@@ -353,7 +353,7 @@ public class GamePlayDesign : MonoBehaviour {
 			}
 
 			AdsManager.Instance.hideBanner();
-		}else if(BtnNme == "next"){
+		}else if(ButtonName == "next"){
 			Time.timeScale = 1 ;
 			// Signals the menu scene that this level was finished before it loads.
 			isLevelComplete = true ; 
@@ -370,7 +370,7 @@ public class GamePlayDesign : MonoBehaviour {
 			{
 				AudioListener.volume =1;
 			}
-		}else if(BtnNme == "continue"){
+		}else if(ButtonName == "continue"){
 			// Spends one per-bike life before the reload; the count is kept in PlayerPrefs so it
 			// survives the scene reload.
 			PlayerPrefs.SetInt("PlayerLives",(PlayerPrefs.GetInt("PlayerLives")-1));
@@ -396,21 +396,21 @@ public class GamePlayDesign : MonoBehaviour {
 				AudioListener.volume =1;
 			}
 		}
-		else if(BtnNme == "watchvideo"){
+		else if(ButtonName == "watchvideo"){
 
 		}
 		
 		
-		else if(BtnNme == "close"){
+		else if(ButtonName == "close"){
 			
 			// Child 7 of the fail panel is the popup that rewardFail opens.
 			LevelFailPanel.transform.GetChild(7).gameObject.SetActive(false);
 		}
-		else if(BtnNme == "link1")
+		else if(ButtonName == "link1")
 		{
 			Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.othergame1");
 		}
-		else if(BtnNme == "link2")
+		else if(ButtonName == "link2")
 		{
 			Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.othergame2");
 		}

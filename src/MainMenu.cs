@@ -549,7 +549,7 @@ public class MainMenu : MonoBehaviour
         }
         else if (ButtonName == "back")
         {
-            BackPressOPerations();
+            BackPressOperations();
         }
         else if (ButtonName == "control")
         {
@@ -655,7 +655,7 @@ public class MainMenu : MonoBehaviour
         }
         else if (ButtonName == "sound")
         {
-            BackPressOPerations();
+            BackPressOperations();
         }
 
         else if (ButtonName == "purchase")
@@ -950,7 +950,7 @@ public class MainMenu : MonoBehaviour
     /// Only the first active panel in this order is handled, matching the priority used for Escape
     /// in Update.
     /// </summary>
-    private void BackPressOPerations()
+    private void BackPressOperations()
     {
         if (NewGamePanel.activeSelf == true)
 
