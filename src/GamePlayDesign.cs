@@ -100,7 +100,7 @@ public class GamePlayDesign : MonoBehaviour {
 		BikesToEnable.transform.GetChild(MainMenu.CurrentBike ).gameObject.SetActive(true);
 		// Detaching the bike from its holder makes it a scene root so later moves of the holder do
 		// not carry it along.
-		BikesToEnable.transform.GetChild( MainMenu.CurrentBike ).transform.parent = null ;
+		BikesToEnable.transform.GetChild( MainMenu.CurrentBike ).parent = null ;
 
 	}
 

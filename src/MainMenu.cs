@@ -73,8 +73,8 @@ public class MainMenu : MonoBehaviour
         // Handle and Gravity are always set opposite to each other. A missing "control" key reads
         // as an empty string, so Gravity becomes interactable and accelerometer steering starts
         // off.
-        Handle.interactable = PlayerPrefs.GetString("control") == "true" ? true : false;
-        Gravity.interactable = PlayerPrefs.GetString("control") == "true" ? false : true;
+        Handle.interactable = PlayerPrefs.GetString("control") == "true";
+        Gravity.interactable = PlayerPrefs.GetString("control") != "true";
         isControl = Handle.interactable;
         if (!Handle.interactable)
         {
